@@ -52,10 +52,34 @@ public class KeyBindManager : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Set by a pause menu button; the next key pressed becomes that player's key.
+    /// </summary>
+    public string playerChoosingKey;
+
+    public void ChooseKey(string playerButton)
+    {
+        playerChoosingKey = playerButton;
+    }
+
     // Update is called once per frame
     void Update()
     {
-
+        if (playerChoosingKey != null && Input.anyKeyDown)
+        {
+            foreach (KeyCode key in System.Enum.GetValues(typeof(KeyCode)))
+            {
+                if (Input.GetKeyDown(key))
+                {
+                    // "Player01" is saved as "player01Key", the name Awake reads.
+                    playerKeys[playerChoosingKey] = key;
+                    PlayerPrefs.SetString("p" + playerChoosingKey.Substring(1) + "Key", key.ToString());
+                    PlayerPrefs.Save();
+                    playerChoosingKey = null;
+                    break;
+                }
+            }
+        }
     }
 
     public KeyCode player01 { get; set; }
