@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool useGravity = true;
-        public float mass = 1.0f;
         internal Vector3 force;
 
         public void AddForce(Vector3 force) => this.force += force;
@@ -96,7 +95,7 @@ namespace UnityEngine
                 Rigidbody body = box.GetComponent<Rigidbody>();
                 if (body == null)
                     continue;
-                body.velocity += ((body.useGravity ? gravity : Vector3.zero) + body.force * (1.0f / body.mass)) * deltaTime;
+                body.velocity += ((body.useGravity ? gravity : Vector3.zero) + body.force) * deltaTime;
                 body.force = Vector3.zero;
                 for (int axis = 0; axis < 3; axis++)
                 {
