@@ -55,7 +55,7 @@ public class KeyBindManager : MonoBehaviour
     /// <summary>
     /// Set by a pause menu button; the next key pressed becomes that player's key.
     /// </summary>
-    public string playerChoosingKey;
+    private string playerChoosingKey;
 
     public void ChooseKey(string playerButton)
     {
