@@ -32,12 +32,5 @@ namespace UnityEngine
     public class MeshRenderer : Renderer
     {
         public Material material = new Material();
-
-        internal override Component Copy()
-        {
-            MeshRenderer copy = (MeshRenderer)base.Copy();
-            copy.material = new Material { color = material.color };
-            return copy;
-        }
     }
 }
