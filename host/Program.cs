@@ -130,8 +130,9 @@ public static class Host
         if (Mathf.Clamp01(color.a) == 0)
             return;
         parts.Add("sprite " + (sprite == null ? "none" : sprite.name));
-        if (Colour(color) != null)
-            parts.Add(Colour(color));
+        string colour = Colour(color);
+        if (colour != null)
+            parts.Add(colour);
     }
 
     /// <summary>The scene, round and scores, then every active object that shows something.</summary>
