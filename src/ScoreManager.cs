@@ -214,11 +214,10 @@ public class ScoreManager : MonoBehaviour
                 openingAudioPlayed = true;
             }
 
-            // The display climbs 5 per frame and can overshoot a total that is not a multiple of
-            // 5, such as 1005 shown after 1003.
+            // The display climbs 5 per frame and stops at the total, so 1003 ends on 1003.
             if (p1StartingScore < gameManager.p1Score)
             {
-                p1StartingScore += scoreDisplayIncrement;
+                p1StartingScore = Mathf.Min(p1StartingScore + scoreDisplayIncrement, gameManager.p1Score);
                 p1ScoreDisplay.text = p1StartingScore.ToString("0000");
             }
             if (p1StartingScore >= gameManager.p1Score && p1Tallied == false)
@@ -229,7 +228,7 @@ public class ScoreManager : MonoBehaviour
 
             if (p2StartingScore < gameManager.p2Score)
             {
-                p2StartingScore += scoreDisplayIncrement;
+                p2StartingScore = Mathf.Min(p2StartingScore + scoreDisplayIncrement, gameManager.p2Score);
                 p2ScoreDisplay.text = p2StartingScore.ToString("0000");
             }
             if (p2StartingScore >= gameManager.p2Score && p2Tallied == false)
@@ -240,7 +239,7 @@ public class ScoreManager : MonoBehaviour
 
             if (p3StartingScore < gameManager.p3Score)
             {
-                p3StartingScore += scoreDisplayIncrement;
+                p3StartingScore = Mathf.Min(p3StartingScore + scoreDisplayIncrement, gameManager.p3Score);
                 p3ScoreDisplay.text = p3StartingScore.ToString("0000");
             }
             if (p3StartingScore >= gameManager.p3Score && p3Tallied == false)
@@ -251,7 +250,7 @@ public class ScoreManager : MonoBehaviour
 
             if (p4StartingScore < gameManager.p4Score)
             {
-                p4StartingScore += scoreDisplayIncrement;
+                p4StartingScore = Mathf.Min(p4StartingScore + scoreDisplayIncrement, gameManager.p4Score);
                 p4ScoreDisplay.text = p4StartingScore.ToString("0000");
             }
             if (p4StartingScore >= gameManager.p4Score && p4Tallied == false)

@@ -21,11 +21,12 @@ public class ReviewTests : GameTest
     [Fact]
     public void AfterRoundOneTheScoresCountUpTheLeaderIdlesAndRoundTwoOpens()
     {
-        Review(1, 400, 100, 0, 250);
+        Review(1, 400, 103, 0, 250);
         Assert.Equal("0000", Find<Text>("P1 Score").text);
         Run("wait 4");
         Assert.Equal("0400", Find<Text>("P1 Score").text);
         Assert.Equal("0250", Find<Text>("P4 Score").text);
+        Assert.Equal("0103", Find<Text>("P2 Score").text);
         Run("wait 1");
         Assert.Equal("P1_ArtieLead", Find<SpriteRenderer>("P1 Artie").sprite.name);
         Assert.Equal("P4_ArtieIdle", Find<SpriteRenderer>("P4 Artie").sprite.name);

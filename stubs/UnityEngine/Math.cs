@@ -92,6 +92,8 @@ namespace UnityEngine
             return max;
         }
 
+        public static float Min(float a, float b) => a < b ? a : b;
+
         public static float Clamp01(float value) => value < 0 ? 0 : value > 1 ? 1 : value;
     }
 
